@@ -75,7 +75,9 @@ namespace KNmDicomBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Each call replaces the channel without closing the previous one.
+            // Each call aborts the previous channel before replacing it, so no channel is left open.
+            if (com != null)
+                ((IClientChannel)com).Abort();
             com = new ServiceWrapper<KNmDicomBD.ServiceReference.IKNmDicomWCF>(valueA, valueB).Channel;
         }
 
@@ -119,10 +121,11 @@ namespace KNmDicomBD
         public object AS_ApplyUpdates(string ProviderName, object Delta,
           int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
-            // CommunicationException and TimeoutException each get exactly one reconnect, login
-            // and retry. If the retry fails, the exception leaves the method without being turned
-            // into a COM error. FaultException must be caught before CommunicationException
-            // because it derives from it; otherwise service faults would trigger a retry.
+            // CommunicationException gets exactly one reconnect, login and retry; TimeoutException
+            // gets the reconnect and login but no retry. If the retry fails, the exception leaves
+            // the method without being turned into a COM error. FaultException must be caught
+            // before CommunicationException because it derives from it; otherwise service faults
+            // would trigger a retry.
             try
             {
                 Object p_Result = com.AS_ApplyUpdates(ProviderName, Delta,
@@ -146,13 +149,12 @@ namespace KNmDicomBD
 
                 return (p_Result == null) ? DBNull.Value : p_Result;
             }
-            catch (TimeoutException)
+            catch (TimeoutException ex)
             {
+                // The server may already have applied the Delta, so it is not sent again: the
+                // channel is rebuilt and the client gets the timeout text.
                 InicializaServer();
-                Object p_Result = com.AS_ApplyUpdates(ProviderName, Delta,
-                    MaxErrors, out ErrorCount, ref OwnerData);
-
-                return (p_Result == null) ? DBNull.Value : p_Result;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -690,14 +692,12 @@ namespace KNmDicomBD
                 pDataOUT = p_dataOut;
                 return p_return_generico;
             }
-            catch (TimeoutException)
+            catch (TimeoutException ex)
             {
+                // The server may already have run the SQL, so it is not sent again: the channel
+                // is rebuilt and the client gets the timeout text.
                 InicializaServer();
-                object[] p_tmp = (object[])pDataIN;
-                object[] p_dataOut;
-                int p_return_generico = com.EjecutarSQL(p_tmp, out p_dataOut, out pStError);
-                pDataOUT = p_dataOut;
-                return p_return_generico;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {

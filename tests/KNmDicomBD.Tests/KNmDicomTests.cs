@@ -173,15 +173,20 @@ namespace KNmDicomBD.Tests
             object p_params = DBNull.Value;
             object p_owner = "";
             int p_cantidad;
+            // Under Mono the first call after a restart throws TimeoutException: EjecutarSQL and
+            // AS_ApplyUpdates reconnect but do not resend what the server may already have run.
             g_servidor.Reiniciar();
+            COMException p_ex = Assert.Throws<COMException>(() => p_dicom.EjecutarSQL(new object[] { "CREATE TABLE turnos (codigo INTEGER)" }, out p_out, out p_error));
+            Assert.Contains("TimeoutException  El tiempo de inactividad ha sido superado", p_ex.Message);
             Assert.Equal(0, p_dicom.EjecutarSQL(new object[] { "CREATE TABLE turnos (codigo INTEGER)" }, out p_out, out p_error));
+            g_servidor.Reiniciar();
+            p_ex = Assert.Throws<COMException>(() => p_dicom.AS_ApplyUpdates("turnos", "INSERT INTO turnos VALUES (1)", 0, out p_cantidad, ref p_owner));
+            Assert.Contains("TimeoutExceptionEl tiempo de inactividad ha sido superado", p_ex.Message);
             g_servidor.Reiniciar();
             p_dicom.AS_GetRecords("turnos", 0, out p_cantidad, 0, "", ref p_params, ref p_owner);
             Assert.Equal(0, p_cantidad);
             g_servidor.Reiniciar();
-            Assert.Equal(DBNull.Value, p_dicom.AS_ApplyUpdates("turnos", "INSERT INTO turnos VALUES (1)", 0, out p_cantidad, ref p_owner));
-            g_servidor.Reiniciar();
-            COMException p_ex = Assert.Throws<COMException>(() => p_dicom.BuscarFechaServidor());
+            p_ex = Assert.Throws<COMException>(() => p_dicom.BuscarFechaServidor());
             Assert.Contains("Exception  El tiempo de inactividad ha sido superado", p_ex.Message);
         }
 
