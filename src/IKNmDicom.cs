@@ -12,7 +12,7 @@ namespace KNmDicomBD
         /// Must be called before any other member; it creates the service channel that all the
         /// others use.
         /// </summary>
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStComponente, string pStAplicacion);
         /// <summary>
         /// Its input is kept and reused for automatic re-login after a reconnect.
         /// </summary>

@@ -29,11 +29,11 @@ namespace KNmDicomBD
         private object g_data_out;
         private string g_Txterror;
         /// <summary>
-        /// The valueA and valueB of the last Set_Appserver call, kept so InicializaServer can
-        /// rebuild the channel with the same arguments.
+        /// The pStComponente and pStAplicacion of the last Set_Appserver call, kept so
+        /// InicializaServer can rebuild the channel with the same arguments.
         /// </summary>
-        private string g_valueA;
-        private string g_valueB;
+        private string g_StComponente;
+        private string g_StAplicacion;
         /// <summary>
         /// Client-facing text used in place of the exception message for timeouts and for the
         /// methods that do not retry a lost connection.
@@ -53,7 +53,7 @@ namespace KNmDicomBD
             /// </summary>
             private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_StComponente, g_StAplicacion);
             // ProgramLogin reports a lost connection or timeout as return 0, not as an exception,
             // so in that case this step raises nothing and the retry that follows meets the
             // failure itself.
@@ -69,16 +69,16 @@ namespace KNmDicomBD
         /// <summary>
         /// Asignación de referencia a la DLL del Objeto de Acceso a Datos ó Negocio
         /// </summary>
-        /// <param name="valueA">Nombre que se le asigna al componente que va ha hacer referenciado (Ej. 'KGsVacaBD', 'KGsVacaBO', 'KNmDicom')</param>
-        /// <param name="valueB">Nombre de la aplicacion cliente de servicios (Ej. 'Windows', 'Web')</param>
-        public void Set_Appserver(string valueA , string valueB)
+        /// <param name="pStComponente">Nombre que se le asigna al componente que va ha hacer referenciado (Ej. 'KGsVacaBD', 'KGsVacaBO', 'KNmDicom')</param>
+        /// <param name="pStAplicacion">Nombre de la aplicacion cliente de servicios (Ej. 'Windows', 'Web')</param>
+        public void Set_Appserver(string pStComponente , string pStAplicacion)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_StComponente = pStComponente;
+            g_StAplicacion = pStAplicacion;
             // Each call aborts the previous channel before replacing it, so no channel is left open.
             if (com != null)
                 ((IClientChannel)com).Abort();
-            com = new ServiceWrapper<KNmDicomBD.ServiceReference.IKNmDicomWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<KNmDicomBD.ServiceReference.IKNmDicomWCF>(pStComponente, pStAplicacion).Channel;
         }
 
         /// <summary>
