@@ -102,7 +102,7 @@ namespace KNmDicomBD
                 if (((IClientChannel)com).State == CommunicationState.Faulted)
                     ((IClientChannel)com).Abort();
                 else
-                    ((ICommunicationObject)(IClientChannel)com).Close();
+                    ((IClientChannel)com).Close();
             }
         }
 
@@ -612,8 +612,7 @@ namespace KNmDicomBD
                 // The input must be an object array; the service return value is passed through
                 // unchanged.
                 object[] p_tmp = (object[])pDataIN;
-                int p_return_generico = com.GenerarRMT(p_tmp);
-                return p_return_generico;
+                return com.GenerarRMT(p_tmp);
             }
             catch (FaultException ex)
             {
